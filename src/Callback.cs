@@ -1,0 +1,8 @@
+/// <summary>
+/// Messenger stores handlers by these exact delegate types; one event name can carry only one of
+/// them.
+/// </summary>
+public delegate void Callback();
+public delegate void Callback<T>(T arg1);
+public delegate void Callback<T, U>(T arg1, U arg2);
+public delegate void Callback<T, U, V>(T arg1, U arg2, V arg3);
