@@ -29,6 +29,15 @@ public class GUIscript : MonoBehaviour {
 		Messenger<int>.AddListener("add time", addTime);
 	}
 
+	/// <summary>
+	/// Paired with the adds in OnEnable, so a later game's points don't reach this destroyed GUI.
+	/// </summary>
+	void OnDestroy() {
+		Messenger<int>.RemoveListener("point", addPoint);
+		Messenger.RemoveListener("reset time", resetTime);
+		Messenger<int>.RemoveListener("add time", addTime);
+	}
+
 	// Use this for initialization
 	void Start () {
 		resetTime ();
