@@ -117,12 +117,9 @@ public static class Program {
 			case "wait": Host.Step(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
 			case "look": Look(); continue;
 			case "hover":
-				Host.mouseOver = target == null ? null : target.frame.GetComponent<BoxCollider>();
-				Host.Step(Scenes.Frame);
-				break;
 			case "click":
-				Host.mouseOver = target.frame.GetComponent<BoxCollider>();
-				Host.Step(Scenes.Frame, null, 0);
+				Host.mouseOver = target == null ? null : target.frame.GetComponent<BoxCollider>();
+				Host.Step(Scenes.Frame, null, command == "click" ? 0 : -1);
 				break;
 			default: Console.WriteLine("commands: space, r, hover N, click N, right, wait S, look, or an empty line"); continue;
 			}
